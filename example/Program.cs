@@ -82,7 +82,8 @@ public class Pad {
 	// fades before the grid lights it, and the volume is worked out before the grid and the loop
 	// read it.
 	public void Frame () {
-		for (List<GameObject> fresh = Newest (o => !started.Contains (o)); fresh.Count > 0; fresh = Newest (o => !started.Contains (o))) {
+		List<GameObject> fresh;
+		while ((fresh = Newest (o => !started.Contains (o))).Count > 0) {
 			foreach (GameObject o in fresh.Where (GameObject.live.Contains)) {
 				started.Add (o);
 				o.SendMessage ("Start");

@@ -145,7 +145,7 @@ namespace UnityEngine {
 		}
 
 		public IEnumerator GetEnumerator () {
-			return children.ToArray ().GetEnumerator ();
+			return children.GetEnumerator ();
 		}
 	}
 
