@@ -13,8 +13,8 @@ public class Pad {
 
 	public Pad () {
 		GameObject.live.Clear ();
-		Screen.width = Camera.main.pixelWidth = 1280;
-		Screen.height = Camera.main.pixelHeight = 720;
+		Screen.width = 1280;
+		Screen.height = 720;
 		Input.touches = new Touch[0];
 		Input.mousePosition = new Vector3 ();
 		Application.levelRequested = null;

@@ -75,10 +75,9 @@ public class ClonnerScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// These integer divisions replace the Start sizes with camera-pixel cells, and the hit
-		// tests below use these sizes rather than the drawn tile sizes.
-		V_scale_X = 1 * Camera.main.pixelWidth/ V_xconst;
-		V_scale_Y = 1 * Camera.main.pixelHeight / V_yconst;
+		// The hit tests below use the drawn tile sizes, in the background's space like the tiles.
+		V_scale_X = 1F * Obj_bg.GetComponent<UITexture>().width / V_xconst;
+		V_scale_Y = V_hight * Obj_bg.GetComponent<UITexture>().height / V_yconst;
 
 			Input.multiTouchEnabled = true;                                  // включаем мультиташ
 			k_max = Input.touchCount;                                        // узнаем количество одновременных тачей

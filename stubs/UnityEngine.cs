@@ -196,11 +196,6 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Camera : Component {
-		public static Camera main = new Camera ();
-		public int pixelWidth, pixelHeight;
-	}
-
 	public static class Screen {
 		public static int width, height;
 	}

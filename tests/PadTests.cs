@@ -60,6 +60,8 @@ public class PadTests {
 		Assert.Equal (new[] { "play r3c2 volume 0.25 pitch 1.20" }, Played ("mouse " + Centre (2, 3)));
 		Assert.Equal (1, Flash (2, 3).alpha);
 		Assert.Empty (Played ("frames 5"));
+		// Near the top edge of tile (0, 1): that tile alone, not the row above too.
+		Assert.Equal (new[] { "play r1c0 volume 0.25 pitch 1.20" }, Played ("mouse 100 255"));
 		Assert.Empty (Played ("mouse 640 700"));
 	}
 
