@@ -13,14 +13,14 @@ public class ClonnerScript : MonoBehaviour {
 	public GameObject Obj_pitch;
 	public AudioClip V_sound_null;
 	private GameObject[,] V_obj = new GameObject[V_xconst,V_yconst];
-	public AudioClip[] V_sound1 = new AudioClip[6];
-	public AudioClip[] V_sound2 = new AudioClip[6];
-	public AudioClip[] V_sound3 = new AudioClip[6];
-	public AudioClip[] V_sound4 = new AudioClip[6];
-	public AudioClip[] V_sound5 = new AudioClip[6];
-	public AudioClip[] V_sound6 = new AudioClip[6];
-	public Texture[] V_texture = new Texture[6];
-	public Texture[] V_texture2 = new Texture[6];
+	public AudioClip[] V_sound1 = new AudioClip[V_xconst];
+	public AudioClip[] V_sound2 = new AudioClip[V_xconst];
+	public AudioClip[] V_sound3 = new AudioClip[V_xconst];
+	public AudioClip[] V_sound4 = new AudioClip[V_xconst];
+	public AudioClip[] V_sound5 = new AudioClip[V_xconst];
+	public AudioClip[] V_sound6 = new AudioClip[V_xconst];
+	public Texture[] V_texture = new Texture[V_yconst];
+	public Texture[] V_texture2 = new Texture[V_yconst];
 	public int V_mode;
 	
 	private int i, j, k, k_max;
