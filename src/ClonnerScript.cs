@@ -41,9 +41,7 @@ public class ClonnerScript : MonoBehaviour {
 
 		for (i = 0; i < V_xconst; i++) {
 			for(j = 0; j < V_yconst; j++){
-				 Vector3 position = new Vector3(0, 0, 0);
-
-				GameObject orb = Instantiate(Obj_to_clone, position, Quaternion.identity) as GameObject;
+				GameObject orb = Instantiate(Obj_to_clone, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 				V_obj[i,j] = orb.gameObject;
 
 				orb.gameObject.GetComponent<UITexture>().width = (int)(V_scale_X);
